@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class salir : MonoBehaviour
+{
+    public salir()
+    {
+    }
+
+    public virtual void Salir()
+    {
+        // Application.Quit is ignored in the Editor and some platforms like WebGL.
+        Application.Quit();
+    }
+
+    public virtual void Main()
+    {
+    }
+}
