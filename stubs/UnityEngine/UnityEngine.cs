@@ -1,6 +1,7 @@
 // Plain stand-in for the Unity engine, which is not on these machines: only the members that the
 // project's scripts and its example call. No renderer: a camera renders its background colour.
 using System;
+using System.Collections;
 using System.IO;
 using StbImageSharp;
 
@@ -100,6 +101,20 @@ namespace UnityEngine
 
     public class MonoBehaviour : Object
     {
+        /// <summary>
+        /// Runs the coroutine to its end at once: a yielded null stands for the next frame, and a
+        /// yielded IEnumerator is run in place.
+        /// </summary>
+        public void StartCoroutine(IEnumerator routine)
+        {
+            while (routine.MoveNext())
+            {
+                if (routine.Current is IEnumerator nested)
+                {
+                    StartCoroutine(nested);
+                }
+            }
+        }
     }
 
     /// <summary>
