@@ -66,15 +66,12 @@ namespace ScreenCaptureSharePlugin.Wrappers
                 () =>
                 {
                     // Editor
-                    string editorValue = Application.persistentDataPath + Path.AltDirectorySeparatorChar +
-                                         filename + ".png";
-                    return editorValue;
+                    return Application.persistentDataPath + Path.AltDirectorySeparatorChar + filename + ".png";
                 },
                 () =>
                 {
                     // Android
-                    string androidValue = sharePlugin.CallStatic<string>("getFilename", currentActivity, filename);
-                    return androidValue;
+                    return sharePlugin.CallStatic<string>("getFilename", currentActivity, filename);
                 });
             return filenameFull;
         }
