@@ -40,15 +40,15 @@ namespace ScreenCaptureSharePlugin.CaptureIO
         /// </summary>
         public static Texture2D LoadFromFile(string filePath)
         {
-            Texture2D t = null;
+            Texture2D texture = null;
             if (File.Exists(filePath))
             {
                 byte[] fileData = File.ReadAllBytes(filePath);
-                t = new Texture2D(2, 2);
-                t.LoadImage(fileData);
+                texture = new Texture2D(2, 2);
+                texture.LoadImage(fileData);
             }
 
-            return t;
+            return texture;
         }
     }
 }

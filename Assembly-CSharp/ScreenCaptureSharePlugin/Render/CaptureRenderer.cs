@@ -13,16 +13,16 @@ namespace ScreenCaptureSharePlugin.Render
 
         public Texture2D screenshot { get; private set; }
 
-        private static CaptureRenderer GetRendererOptions(Config m_Config)
+        private static CaptureRenderer GetRendererOptions(Config config)
         {
             CaptureRenderer captureRenderer = new CaptureRenderer();
 
-            captureRenderer.rect = new Rect(0, 0, m_Config.width, m_Config.height);
+            captureRenderer.rect = new Rect(0, 0, config.width, config.height);
             // 24-bit depth buffer so the camera renders with depth testing into this target.
-            captureRenderer.renderTexture = new RenderTexture(m_Config.width, m_Config.height, 24);
+            captureRenderer.renderTexture = new RenderTexture(config.width, config.height, 24);
             // RGB24 has no alpha channel and no mipmaps.
             captureRenderer.screenshot =
-                new Texture2D(m_Config.width, m_Config.height, TextureFormat.RGB24, false);
+                new Texture2D(config.width, config.height, TextureFormat.RGB24, false);
 
             return captureRenderer;
         }
