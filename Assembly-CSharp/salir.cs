@@ -4,10 +4,6 @@ using UnityEngine;
 [Serializable]
 public class salir : MonoBehaviour
 {
-    public salir()
-    {
-    }
-
     public virtual void Salir()
     {
         // Application.Quit is ignored in the Editor and some platforms like WebGL.
